@@ -11,6 +11,10 @@ namespace Example {
         public static void Main(string[] args) {
             MySqlData SqlData = new MySqlData();
             MyDatabase.GenerateConnectionString(ref SqlData);
+            // A cancelled dialog sets no connection.
+            if (SqlData.MyConnectionString == null) {
+                return;
+            }
             foreach (string Sql in args) {
                 SqlData.MySQLString = Sql;
                 if (Sql.TrimStart().StartsWith("SELECT", StringComparison.OrdinalIgnoreCase)) {

@@ -19,8 +19,12 @@ namespace MyDatabaseLibrary {
                 // runs.
                 MyCommand.Connection.Open();
 
-                MyCommand.ExecuteNonQuery();
-                MyCommand.Connection.Close();
+                try {
+                    MyCommand.ExecuteNonQuery();
+                }
+                finally {
+                    MyCommand.Connection.Close();
+                }
             }
             else {
                 SqlConnection MyConnection = new SqlConnection(_MySQLData.MyConnectionString);
@@ -28,8 +32,12 @@ namespace MyDatabaseLibrary {
                     MyConnection);
                 MyCommand.Connection.Open();
 
-                MyCommand.ExecuteNonQuery();
-                MyCommand.Connection.Close();
+                try {
+                    MyCommand.ExecuteNonQuery();
+                }
+                finally {
+                    MyCommand.Connection.Close();
+                }
             }
         }
 
@@ -39,6 +47,10 @@ namespace MyDatabaseLibrary {
             // Shows the standard Data Link dialog and blocks until the user closes it; the
             // returned ADODB connection is used only for its provider name and connection string.
             Connection Conn = (Connection)DataLinks.PromptNew();
+            // PromptNew returns null when the user cancels; the caller's data is left as it was.
+            if (Conn == null) {
+                return;
+            }
 
             // Only this exact Jet 4.0 provider name counts as Jet; any other choice in the dialog,
             // including other OLE DB providers, is treated as SQL Server.
@@ -112,12 +124,17 @@ namespace MyDatabaseLibrary {
             OleStuff.OleAdpt = new OleDbDataAdapter(SqlData.MySQLString, OleStuff.OleConn);
             OleStuff.OleCommBld = new OleDbCommandBuilder(OleStuff.OleAdpt);
             // The insert command is created and assigned explicitly, and its connection is opened
-            // by hand so that Update runs on that open connection.
+            // by hand so that Update runs on that open connection; it is closed even when Update
+            // fails, so that a later call can open it again.
             OleStuff.OleAdpt.InsertCommand = OleStuff.OleCommBld.GetInsertCommand();
             OleStuff.OleAdpt.InsertCommand.Connection = OleStuff.OleConn;
             OleStuff.OleAdpt.InsertCommand.Connection.Open();
-            OleStuff.OleAdpt.Update(DT);
-            OleStuff.OleAdpt.InsertCommand.Connection.Close();
+            try {
+                OleStuff.OleAdpt.Update(DT);
+            }
+            finally {
+                OleStuff.OleAdpt.InsertCommand.Connection.Close();
+            }
         }
 
     }

@@ -28,9 +28,11 @@ namespace MyDatabaseLibrary.Tests {
         [Theory]
         [InlineData("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=people.mdb", DatabaseProvider.MicrosoftJet, "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=people.mdb")]
         [InlineData("Provider=SQLOLEDB.1;Initial Catalog=shop;Data Source=shop.db", DatabaseProvider.MicrosoftSQL, "Initial Catalog=shop;Data Source=shop.db")]
+        // No line at all is the dialog cancelled: nothing is set.
+        [InlineData("", (DatabaseProvider)0, null)]
         public void GenerateConnectionStringTakesTheProviderFromTheDataLink(string Line, DatabaseProvider Provider, string ConnectionString) {
             TextReader In = Console.In;
-            Console.SetIn(new StringReader(Line + "\n"));
+            Console.SetIn(new StringReader(Line));
             try {
                 MySqlData SqlData = new MySqlData();
                 MyDatabase.GenerateConnectionString(ref SqlData);
@@ -95,6 +97,14 @@ namespace MyDatabaseLibrary.Tests {
 
             DataTable Saved = Query(SqlData, "SELECT Name FROM People ORDER BY ID");
             Assert.Equal(new object[] { "Bea", "Cy", "Dee" }, Saved.Rows.Cast<DataRow>().Select(Row => Row["Name"]));
+
+            // Someone else deletes the row, so saving the change to it is a concurrency violation,
+            // after which the connection must be closed again.
+            Run(SqlData, "DELETE FROM People WHERE Name = 'Cy'");
+            People.Rows.Find(3L)["Name"] = "Cyd";
+            SqlData.MySQLString = "SELECT ID, Name FROM People";
+            Assert.Throws<DBConcurrencyException>(() => MyDatabase.DBUpdateDataSet(new object[] { OleStuff, People, SqlData }));
+            Assert.Equal(ConnectionState.Closed, OleStuff.OleConn.State);
         }
     }
 }
