@@ -25,9 +25,9 @@ namespace System.Data.OleDb {
             : base(SelectCommandText, new OleDbConnection(ConnectionString)) {
         }
 
-        protected override void OnRowUpdating(RowUpdatingEventArgs Value) {
+        protected override void OnRowUpdating(RowUpdatingEventArgs Args) {
             if (RowUpdating != null) {
-                RowUpdating(this, Value);
+                RowUpdating(this, Args);
             }
         }
     }
